@@ -81,7 +81,7 @@ public static class Utility
         if (kb != null && currentTouchInputField == fieldID)
         {
             // mirror the string
-            if (maxLength == 0 || text.Length <= maxLength)
+            if (maxLength == 0 || kb.text.Length <= maxLength)
                 text = kb.text; // this assumes a copy rather than a pointer
             else
             {

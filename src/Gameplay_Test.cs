@@ -284,7 +284,6 @@ public class Gameplay_Test : TestCase
         Transform highlight = card.gameObject.transform.Find("Highlight");
         Assert.True(highlight.gameObject.active);
         GameModel.RemoveHand(card);
-        GameModel.AddDeck(card);
         game.GameStateActivate(Gameplay.GameStateType.initializing);
         // Leaving for initializing turns the highlight off again.
         Assert.False(highlight.gameObject.active);

@@ -5,7 +5,7 @@ public static class Drawing
 {
     // Draws a line width pixels thick from pointA to pointB in OnGUI's screen coordinates: a white
     // texture stretched from pointA, turned about pointA where the line does not run straight right.
-    public static void LineZ(Vector2 pointA, Vector2 pointB, float width)
+    public static void DrawLine(Vector2 pointA, Vector2 pointB, float width)
     {
         float dx = pointB.x - pointA.x;
         float dy = pointB.y - pointA.y;

@@ -86,16 +86,16 @@ public class ViewTree : MonoBehaviour {
 
             Vector2 vec1 = new Vector2(startX + PlayerWidth, count * startY + PlayerHeight / 2 + PlayerHeight / 2);
             Vector2 vec2 = new Vector2(startX + PlayerWidth + MatchDistance, count * startY + PlayerHeight / 2 + PlayerHeight / 2);
-            Drawing.LineZ(vec1, vec2, line);
+            Drawing.DrawLine(vec1, vec2, line);
             vec1 = vec2;
             vec2 = new Vector2(startX + PlayerWidth + MatchDistance, count * startY + PlayerHeight / 2 + startY / 2 + PlayerHeight / 2);
-            Drawing.LineZ(vec1, vec2, line);
+            Drawing.DrawLine(vec1, vec2, line);
             GUI.Label(new Rect(vec2.x + 5, vec2.y - 20, 30, 20), "3");
             if (GUI.Button(new Rect(vec2.x - 105, vec2.y - 15, 100, 30), "Observing"))
             { }
             vec1 = vec2;
             vec2 = new Vector2(startX + PlayerWidth + MatchDistance + MatchDistance, count * startY + PlayerHeight / 2 + startY / 2 + PlayerHeight / 2);
-            Drawing.LineZ(vec1, vec2, line);
+            Drawing.DrawLine(vec1, vec2, line);
         }
 
         // Odd slots are the lower half of each pair. Their connector runs up by half the spacing,
@@ -117,14 +117,14 @@ public class ViewTree : MonoBehaviour {
             if (isMatched) { line = 4; }
             Vector2 vec1 = new Vector2(startX + PlayerWidth, count * startY + PlayerHeight / 2 + PlayerHeight / 2);
             Vector2 vec2 = new Vector2(startX + PlayerWidth + MatchDistance, count * startY + PlayerHeight / 2 + PlayerHeight / 2);
-            Drawing.LineZ(vec1, vec2, line);
+            Drawing.DrawLine(vec1, vec2, line);
             vec1 = vec2;
             vec2 = new Vector2(startX + PlayerWidth + MatchDistance, count * startY + PlayerHeight / 2 - startY / 2 + PlayerHeight / 2);
-            Drawing.LineZ(vec1, vec2, line);
+            Drawing.DrawLine(vec1, vec2, line);
             GUI.Label(new Rect(vec2.x + 5, vec2.y + 1, 30, 20), "1");
             vec1 = vec2;
             vec2 = new Vector2(startX + PlayerWidth + MatchDistance + MatchDistance, count * startY + PlayerHeight / 2 - startY / 2 + PlayerHeight / 2);
-            Drawing.LineZ(vec1, vec2, line);
+            Drawing.DrawLine(vec1, vec2, line);
         }
         // Drops the round 1 names so that index 0 becomes the first round 2 entry.
         for (int index = 0; index < Size; index++)
@@ -166,16 +166,16 @@ public class ViewTree : MonoBehaviour {
 
             Vector2 vec1 = new Vector2(startX + PlayerWidth, startY1 + PlayerHeight / 2);
             Vector2 vec2 = new Vector2(startX + PlayerWidth + MatchDistance, startY1 + PlayerHeight / 2);
-            Drawing.LineZ(vec1, vec2, line);
+            Drawing.DrawLine(vec1, vec2, line);
             vec1 = vec2;
             vec2 = new Vector2(startX + PlayerWidth + MatchDistance, startY1 + startY / 2 + PlayerHeight / 2);
-            Drawing.LineZ(vec1, vec2, line);
+            Drawing.DrawLine(vec1, vec2, line);
             vec1 = vec2;
             GUI.Label(new Rect(vec2.x + 5, vec2.y - 20, 30, 20), "3");
             if (GUI.Button(new Rect(vec2.x - 105, vec2.y - 15, 100, 30), "Observing"))
             { }
             vec2 = new Vector2(startX + PlayerWidth + MatchDistance + MatchDistance, startY1 + startY / 2 + PlayerHeight / 2);
-            Drawing.LineZ(vec1, vec2, line);
+            Drawing.DrawLine(vec1, vec2, line);
         }
 
         // Even counts in this round are the lower box of each pair, stored at index count-1.
@@ -202,18 +202,18 @@ public class ViewTree : MonoBehaviour {
             if (isMatched) { line = 4; }
             Vector2 vec1 = new Vector2(startX + PlayerWidth, startY1 + PlayerHeight / 2);
             Vector2 vec2 = new Vector2(startX + PlayerWidth + MatchDistance, startY1 + PlayerHeight / 2);
-            Drawing.LineZ(vec1, vec2, line);
+            Drawing.DrawLine(vec1, vec2, line);
             vec1 = vec2;
             vec2 = new Vector2(startX + PlayerWidth + MatchDistance, startY1 + PlayerHeight / 2);
-            Drawing.LineZ(vec1, vec2, line);
+            Drawing.DrawLine(vec1, vec2, line);
             vec1 = vec2;
             vec2 = new Vector2(startX + PlayerWidth + MatchDistance, startY1 - startY / 2 + PlayerHeight / 2);
-            Drawing.LineZ(vec1, vec2, line);
+            Drawing.DrawLine(vec1, vec2, line);
             vec1 = vec2;
             GUI.Label(new Rect(vec2.x + 5, vec2.y + 1, 30, 20), "1");
 
             vec2 = new Vector2(startX + PlayerWidth + MatchDistance + MatchDistance, startY1 - startY / 2 + PlayerHeight / 2);
-            Drawing.LineZ(vec1, vec2, line);
+            Drawing.DrawLine(vec1, vec2, line);
         }
         startX += PlayerWidth + MatchDistance * 2;
         startY *= 2;
@@ -262,16 +262,16 @@ public class ViewTree : MonoBehaviour {
 
             Vector2 vec1 = new Vector2(startX + PlayerWidth, startY1 + PlayerHeight / 2);
             Vector2 vec2 = new Vector2(startX + PlayerWidth + MatchDistance, startY1 + PlayerHeight / 2);
-            Drawing.LineZ(vec1, vec2, line);
+            Drawing.DrawLine(vec1, vec2, line);
             vec1 = vec2;
             vec2 = new Vector2(startX + PlayerWidth + MatchDistance, startY1 + startY / 2 + PlayerHeight / 2);
-            Drawing.LineZ(vec1, vec2, line);
+            Drawing.DrawLine(vec1, vec2, line);
             vec1 = vec2;
             GUI.Label(new Rect(vec2.x + 5, vec2.y - 20, 30, 20), "3");
             if (GUI.Button(new Rect(vec2.x - 105, vec2.y - 15, 100, 30), "Observing"))
             { }
             vec2 = new Vector2(startX + PlayerWidth + MatchDistance + MatchDistance, startY1 + startY / 2 + PlayerHeight / 2);
-            Drawing.LineZ(vec1, vec2, line);
+            Drawing.DrawLine(vec1, vec2, line);
         }
 
         for (int count = 2; count <= loopB; count += 2)
@@ -297,18 +297,18 @@ public class ViewTree : MonoBehaviour {
             if (isMatched) { line = 4; }
             Vector2 vec1 = new Vector2(startX + PlayerWidth, startY1 + PlayerHeight / 2);
             Vector2 vec2 = new Vector2(startX + PlayerWidth + MatchDistance, startY1 + PlayerHeight / 2);
-            Drawing.LineZ(vec1, vec2, line);
+            Drawing.DrawLine(vec1, vec2, line);
             vec1 = vec2;
             vec2 = new Vector2(startX + PlayerWidth + MatchDistance, startY1 + PlayerHeight / 2);
-            Drawing.LineZ(vec1, vec2, line);
+            Drawing.DrawLine(vec1, vec2, line);
             vec1 = vec2;
             vec2 = new Vector2(startX + PlayerWidth + MatchDistance, startY1 - startY / 2 + PlayerHeight / 2);
-            Drawing.LineZ(vec1, vec2, line);
+            Drawing.DrawLine(vec1, vec2, line);
             vec1 = vec2;
             GUI.Label(new Rect(vec2.x + 5, vec2.y + 1, 30, 20), "1");
 
             vec2 = new Vector2(startX + PlayerWidth + MatchDistance + MatchDistance, startY1 - startY / 2 + PlayerHeight / 2);
-            Drawing.LineZ(vec1, vec2, line);
+            Drawing.DrawLine(vec1, vec2, line);
         }
         startX += PlayerWidth + MatchDistance * 2;
         startY *= 2;
